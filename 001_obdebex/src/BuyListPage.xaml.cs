@@ -1,0 +1,379 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+
+namespace obdebex
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class BuyListPage : ContentPage
+    {
+        /// <summary>
+        /// Remembers the user's include/exclude choices, keyed by IngridientId and ReceiptId. It
+        /// lives as long as the page, so the choices survive each rebuild in OnAppearing.
+        /// </summary>
+        private ObservableCollection<IngridientReceipt> IRtempColor { get; set; } = new ObservableCollection<IngridientReceipt>();
+        private List<IngridientReceipt> buyList = new List<IngridientReceipt>();
+        private List<IngridientReceipt> IRList { get; set; } = new List<IngridientReceipt>();
+        private List<IngridientReceipt> IRList2 { get; set; } = new List<IngridientReceipt>();
+        private ObservableCollection<IngridientReceipt> IRtemp2 { get; set; }
+        private ObservableCollection<IngridientReceipt> IRtemp { get; set; } = new ObservableCollection<IngridientReceipt>();
+        private string buyListMessage = string.Empty;
+        private List<Receipt> selectedReceipt;
+        IAdInterstitial adInterstitial;
+        /// <summary>
+        /// Set after an SMS is sent, so the interstitial is shown once on the next appearance of
+        /// the page and then cleared.
+        /// </summary>
+        bool alive = false;
+        public BuyListPage()
+        {           
+            InitializeComponent();
+            AdBanner adBanner = new AdBanner() { Size = AdBanner.Sizes.Standardbanner };
+            stacklayout24.Children.Add(adBanner);
+            // GlobalInstance makes every page share one interstitial instance.
+            adInterstitial = DependencyService.Get<IAdInterstitial>(DependencyFetchTarget.GlobalInstance);                      
+        }   
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if(alive)
+            {
+                adInterstitial.ShowAd();
+                alive = false;
+            }
+
+            // The whole list is rebuilt on every appearance, so it follows changes to recipe
+            // selection and stock made on other pages.
+            selectedReceipt = App.receipts.Where(p => p.Selected).ToList();
+            buyList.Clear();
+            IRList.Clear();
+            IRtemp.Clear();
+            //перебираем рецепты
+            ObservableCollection<IngridientReceipt> IR2 = new ObservableCollection<IngridientReceipt>(App.DatabaseReceipt.GetItemsIR());
+            foreach (Receipt receipt in selectedReceipt)
+            {
+                // Rows are deduplicated by their own Id. Two recipes that use the same ingredient
+                // still give two rows, and these are merged below.
+                foreach (IngridientReceipt ir in App.IR.Where(p => p.ReceiptId == receipt.ID))
+                {
+                    if (IRList.FirstOrDefault(p => p.Id == ir.Id) == null)
+                    {
+                        // Volumes is refreshed from the database copy. The lookup expects every
+                        // row in App.IR to exist there by the same Id.
+                        ir.Volumes = IR2.FirstOrDefault(p => p.Id == ir.Id).Volumes;
+                        IRList.Add(ir);
+                    }
+                }
+            }
+            // группировка ингредиентов по volume
+            foreach (IngridientReceipt ir in IRList.OrderBy(p => p.IngridientId))
+            {
+
+                if (IRtemp.Count == 0)
+                {
+                    if (ir.TextColorLabelName == Color.LightPink)
+                    {
+                        ir.TextColorLabelName = Color.LightPink;
+                        ir.TextInclude = "исключен";
+                    }
+                    else
+                    {
+                        ir.TextColorLabelName = Color.LightGreen;
+                        ir.TextInclude = "включен";
+                    }
+                    // A new object is built instead of adding ir itself, so summing volumes never
+                    // changes the shared rows in App.IR.
+                    IngridientReceipt tempIR = new IngridientReceipt
+                    {
+                        IngridientId = ir.IngridientId,
+                        Volumes = ir.Volumes,
+                        ReceiptId = ir.ReceiptId,
+                        TextColorLabelName = ir.TextColorLabelName,
+                        TextInclude = ir.TextInclude
+                    };
+                    IRtemp.Add(tempIR);
+                }
+                else
+                {
+                    if ((IRtemp.Count != 0) & (ir.IngridientId != IRtemp[IRtemp.Count - 1].IngridientId))
+                    {
+                        if (ir.TextColorLabelName == Color.LightPink)
+                        {
+                            ir.TextColorLabelName = Color.LightPink;
+                            ir.TextInclude = "исключен";
+                        }
+                        else
+                        {
+                            ir.TextColorLabelName = Color.LightGreen;
+                            ir.TextInclude = "включен";
+                        }
+                        IngridientReceipt tempIR = new IngridientReceipt
+                        {
+                            IngridientId = ir.IngridientId,
+                            Volumes = ir.Volumes,
+                            ReceiptId = ir.ReceiptId,
+                            TextColorLabelName = ir.TextColorLabelName,
+                            TextInclude = ir.TextInclude
+                        };
+                        IRtemp.Add(tempIR);
+                    }
+                    else if ((IRtemp.Count != 0) & (ir.IngridientId == IRtemp[IRtemp.Count - 1].IngridientId))
+                    {
+                        // The running total for this ingredient is summed, for example 200 + 100 =
+                        // 300. The merged entry keeps the ReceiptId of the last row, and the saved
+                        // choice is looked up by that ReceiptId.
+                        float volumetemp = IRtemp[IRtemp.Count - 1].Volumes + ir.Volumes;
+                        if (ir.TextColorLabelName == Color.LightPink)
+                        {
+                            ir.TextColorLabelName = Color.LightPink;
+                            ir.TextInclude = "исключен";
+                        }
+                        else
+                        {
+                            ir.TextColorLabelName = Color.LightGreen;
+                            ir.TextInclude = "включен";
+                        }
+                        IngridientReceipt tempIR = new IngridientReceipt
+                        {
+                            IngridientId = ir.IngridientId,
+                            Volumes = volumetemp,
+                            ReceiptId = ir.ReceiptId,
+                            TextColorLabelName = ir.TextColorLabelName,
+                            TextInclude = ir.TextInclude
+                        };
+                        // The last entry is replaced, not changed in place, so its colour and
+                        // include text come from the row merged last.
+                        IRtemp[IRtemp.Count - 1] = tempIR;
+                    }
+                }
+            }
+            // Saved choices are put back onto the freshly built entries. Without this step every
+            // rebuild would reset all items to included.
+            if (IRtempColor != null && IRtempColor.Count>0)
+            {
+                foreach(IngridientReceipt irc in IRtemp)
+                {
+                    if(IRtempColor.FirstOrDefault(p=>p.IngridientId == irc.IngridientId && p.ReceiptId == irc.ReceiptId)!= null)
+                    {
+                        irc.TextColorLabelName = IRtempColor.FirstOrDefault(p => p.IngridientId == irc.IngridientId && p.ReceiptId == irc.ReceiptId).TextColorLabelName;
+                        irc.TextInclude = IRtempColor.FirstOrDefault(p => p.IngridientId == irc.IngridientId && p.ReceiptId == irc.ReceiptId).TextInclude;
+                    }
+                }
+            }
+            //вторая копия IRtemp и затем вычтем из запасов
+            IRtemp2 = new ObservableCollection<IngridientReceipt>(IRtemp);
+            //проверяем запасы
+            foreach (IngridientReceipt ir in IRtemp)
+            {
+                Ingridient ig = App.ingridients.FirstOrDefault(p => p.ID == ir.IngridientId);
+                // Stock at or below 0.0001 counts as none, and then the full amount stays on the
+                // list. An ingredient with no stock record also stays with its full amount.
+                if (ig != null && ig.Volume>0.0001)
+                {
+                    float temp = ig.Volume - ir.Volumes;
+                    // Stock covers the need, so the item is dropped from the shopping list.
+                    if (temp >= 0)
+                    {
+                        IRtemp2.Remove(ir);
+                    }
+                    else
+                    {
+                        // Only the shortfall is bought. For example, stock 100 and need 300 gives
+                        // temp = -200, so 200 goes on the list. Remove then Add moves the item to
+                        // the end of the list.
+                        ir.Volumes = temp * -1;
+                        IRtemp2.Remove(ir);
+                        IRtemp2.Add(ir);
+                    }
+                }
+
+            }
+            buyList = new List<IngridientReceipt>(IRtemp2);
+            //формируем сообщение
+            buyListMessage = MessageConstructor(IRtemp2.ToList());
+            // The ListView sits inside a ScrollView, so heights are set by hand: row count times
+            // the XAML RowHeight, plus 40 for the header. These numbers must stay in step with
+            // RowHeight 40 and 100.
+            bList.HeightRequest = buyList.Count * 40 + 40;
+            srList.HeightRequest = selectedReceipt.Count * 100 + 40;
+            bList.ItemsSource = buyList;
+            srList.ItemsSource = selectedReceipt;
+            if (selectedReceipt.Count<=0)
+            {
+                srList.Header = "Рецептов не выбрано";
+            }
+            else
+            {
+                srList.Header = "Выбранные рецепты:";
+            }
+            if (IRtemp2.Count <= 0)
+            {
+                bList.Header = "У Вас достаточно продуктов";
+            }
+            else
+            {
+                bList.Header = "Список покупок:";
+            }
+        }
+        //формируем сообщение
+        //Сахар-300гр
+        //Карамель-250 гр
+        public String MessageConstructor(List<IngridientReceipt> listik)
+        {
+            String message = String.Empty;
+            foreach(IngridientReceipt ir in listik)
+            {
+                // Only included items go into the message. Excluded ones are pink and are left
+                // out.
+                if (ir.TextColorLabelName == Color.LightGreen)
+                {
+                    message += ir.Name + "-" + ir.VolumeNumberCovert + ir.VolumeCovert + Environment.NewLine;
+                }
+            }
+            return message;
+        }
+        private async void OnSend(object sender, ClickedEventArgs e)
+        {
+            //список формируется и проверка не пустой ли он
+            if (IRtemp2.Count > 0)
+            {
+                String errormessage = "Контакт не был выбран или не имеет номера";
+                // Index 1 of the returned list is read as the phone number. The list must have at
+                // least two entries.
+                List<String> messagelist = await DependencyService.Get<IPhone>()?.GetContactName();
+                if (String.IsNullOrEmpty(messagelist[1]))
+                {
+                    DependencyService.Get<IPhone>()?.ShortAlert(errormessage);
+                }
+                else
+                {
+                    // Task.WaitAny blocks the UI thread until the SMS task finishes.
+                    Task.WaitAny(DependencyService.Get<IPhone>()?.SendSMS(messagelist[1], buyListMessage));
+                    alive = true;
+                }
+                
+            }
+            else
+            {
+                DependencyService.Get<IPhone>()?.ShortAlert("Продуктов не требуется");
+            }
+            
+        }
+
+        private void OnItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            if (e.Item == null)
+            {
+                return;
+            }
+            var item = (IngridientReceipt)e.Item;
+            ((ListView)sender).SelectedItem = null;
+        }   
+        private async void OnItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            try
+            {
+                if (e.SelectedItem != null)
+                {
+                    IngridientReceipt irTemp = (IngridientReceipt)e.SelectedItem;
+                    ((ListView)sender).SelectedItem = null; // де-выделяем элемент списка
+                    // An item counts as included when it is white, light green, or has a black
+                    // RGB, which covers a colour that was never set. Any such item is switched to
+                    // excluded.
+                    if (irTemp.TextColorLabelName == Color.White || irTemp.TextColorLabelName == Color.LightGreen || (irTemp.TextColorLabelName.R == 0 && irTemp.TextColorLabelName.G == 0 && irTemp.TextColorLabelName.B == 0))
+                    {
+                        irTemp.TextColorLabelName = Color.LightPink;
+                        irTemp.TextInclude = "исключен";
+                        // The key is the pair IngridientId and ReceiptId, so only one choice is
+                        // stored for each merged entry.
+                        if (IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId) == null)
+                        {
+                            IRtempColor.Add(irTemp);
+                        }
+                        else
+                        {
+                            IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextColorLabelName = irTemp.TextColorLabelName;
+                            IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextInclude = irTemp.TextInclude;
+                        }
+                        // The item is taken off the list behind the message. The displayed rows
+                        // still come from buyList, so the row stays on screen with a pink colour.
+                        IRtemp2.Remove(irTemp);
+                        buyListMessage = MessageConstructor(IRtemp2.ToList());
+
+                    }
+                    else if (irTemp.TextColorLabelName == Color.LightPink)
+                    {
+                        irTemp.TextColorLabelName = Color.LightGreen;
+
+                        irTemp.TextInclude = "включен";
+                        if (IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId) == null)
+                        {
+                            IRtempColor.Add(irTemp);
+                        }
+                        else
+                        {
+                            IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextColorLabelName = irTemp.TextColorLabelName;
+                            IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextInclude = irTemp.TextInclude;
+                        }
+                        // Add puts the item back at the end, so the order of lines in the message
+                        // can change.
+                        IRtemp2.Add(irTemp);
+                        buyListMessage = MessageConstructor(IRtemp2.ToList());
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Ошибка", ex.Message, "Ок");
+            }
+            
+        }
+
+        private void OnSave(object sender, ClickedEventArgs e)
+        {
+        }
+
+        private async void OnCalc(object sender, ClickedEventArgs e)
+        {
+            // IRtemp still holds every needed ingredient, including ones fully covered by stock
+            // and ones the user excluded, so all of them are deducted.
+            if (IRtemp.Count != 0)
+            {
+                if (true == await DisplayAlert("Учёт ингредиентов", "Из имеющихся игредиентов будет вычтено количество требующихся", "Ок", "Отмена"))
+                {
+                    foreach (IngridientReceipt ir in IRtemp)
+                    {
+                        Ingridient ig = App.ingridients.FirstOrDefault(p => p.ID == ir.IngridientId);
+                        // This check matches the one in OnAppearing. Items with no stock are
+                        // skipped, so no record is saved for them.
+                        if (ig != null && ig.Volume>0.0001)
+                        {
+                            float temp = ig.Volume - ir.Volumes;
+                            if (temp >= 0)
+                            {
+                                ig.Volume = temp;
+                                App.Database.SaveItem(ig);
+                            }
+                            else
+                            {
+                                // Stock is capped at 0 and never goes below it. The shortfall is
+                                // written back to the shared item, so the shopping list shows it
+                                // until the next rebuild.
+                                ig.Volume = 0;
+                                ir.Volumes = temp * -1;
+                                App.Database.SaveItem(ig);
+                            }
+                        }
+
+                    }
+                    DependencyService.Get<IPhone>()?.ShortAlert("Расчет ингредиентов выполнен");
+                }
+            }
+        }
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace obdebex
+{
+    /// <summary>
+    /// Device-side contract for showing an interstitial advertisement.
+    /// </summary>
+    public interface IAdInterstitial
+    {
+        void ShowAd();
+    }
+}
