@@ -236,7 +236,7 @@ namespace obdebex
             }
             return message;
         }
-        private async void OnSend(object sender, ClickedEventArgs e)
+        private async void OnSend(object sender, EventArgs e)
         {
             //список формируется и проверка не пустой ли он
             if (IRtemp2.Count > 0)
@@ -337,7 +337,7 @@ namespace obdebex
         {
         }
 
-        private async void OnCalc(object sender, ClickedEventArgs e)
+        private async void OnCalc(object sender, EventArgs e)
         {
             // IRtemp still holds every needed ingredient, including ones fully covered by stock
             // and ones the user excluded, so all of them are deducted.

@@ -56,6 +56,7 @@ namespace obdebex
         /// <summary>
         /// Not filled from ReceiptID here, so it stays null unless assigned.
         /// </summary>
+        [Ignore]
         public Receipt Receipt { get; set; }
         [NotNull]
         public bool Status

@@ -316,7 +316,7 @@ namespace obdebex
             ShowMe(Napitki, 6);
         }
 
-        private async void OnGoToFav(object sender, ClickedEventArgs e)
+        private async void OnGoToFav(object sender, EventArgs e)
         {
             try
             {

@@ -68,7 +68,7 @@ namespace obdebex
             base.OnAppearing();
         }
 
-        private void OnGoToFav(object sender, ClickedEventArgs e)
+        private void OnGoToFav(object sender, EventArgs e)
         {
             try
             {
