@@ -8,6 +8,7 @@ using Android.Widget;
 using obdebex.Droid;
 using Android.Gms.Ads;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AdInterstitial_Droid))]
 namespace obdebex.Droid
 {
     public class AdInterstitial_Droid : IAdInterstitial

@@ -41,6 +41,7 @@ namespace Android.StandIn
             SynchronizationContext.SetSynchronizationContext(new MainThread());
             Screen.Clear();
             OpenAlerts.Clear();
+            Crash = null;
             Activities.Clear();
             Application.Context.StartActivity(new Intent(Application.Context, activity).AddFlags(ActivityFlags.NewTask));
         }
@@ -110,12 +111,23 @@ namespace Android.StandIn
             return new Intent(null, Net.Uri.Parse(Provider.ContactsContract.CommonDataKinds.Phone.ContentUri + "/" + ContactToPick.Value));
         }
 
-        /// <summary>The main thread: work posted to it runs at once.</summary>
+        /// <summary>What stopped the app, as "the app has stopped" tells a person; null while it runs.</summary>
+        public static Exception Crash { get; private set; }
+
+        /// <summary>The main thread: work posted to it runs at once; an exception thrown there stops the app.</summary>
         class MainThread : SynchronizationContext
         {
             public override void Post(SendOrPostCallback d, object state)
             {
-                d(state);
+                try
+                {
+                    d(state);
+                }
+                catch (Exception e)
+                {
+                    Crash = e;
+                    Show("Crash", e.GetType().Name + ": " + e.Message);
+                }
             }
 
             public override void Send(SendOrPostCallback d, object state)

@@ -42,6 +42,7 @@ namespace obdebex.Tests
             App.databasereceipt = null;
             App.databasemyreceipt = null;
             Phone.Start(typeof(MainActivity), Home);
+            Assert.Null(Phone.Crash);
         }
 
         public static void Put(params object[] rows)
@@ -64,12 +65,14 @@ namespace obdebex.Tests
         public static Page Tab(string title)
         {
             Tabs.CurrentPage = Tabs.Children.Single(p => p.Title == title);
+            Assert.Null(Phone.Crash);
             return Tabs.CurrentPage;
         }
 
         public static void Click(Page page, string text)
         {
             ((IMenuItemController)page.ToolbarItems.Single(t => t.Text == text)).Activate();
+            Assert.Null(Phone.Crash);
         }
 
         public static List<object> Rows(ListView list)
