@@ -339,13 +339,14 @@ namespace obdebex
 
         private async void OnCalc(object sender, EventArgs e)
         {
-            // IRtemp still holds every needed ingredient, including ones fully covered by stock
-            // and ones the user excluded, so all of them are deducted.
+            // IRList holds each selected recipe's row with the amount that recipe needs, including
+            // ingredients fully covered by stock and ones the user excluded, so all of them are
+            // deducted. IRtemp is not used here: OnAppearing wrote the shortfall into its entries.
             if (IRtemp.Count != 0)
             {
                 if (true == await DisplayAlert("Учёт ингредиентов", "Из имеющихся игредиентов будет вычтено количество требующихся", "Ок", "Отмена"))
                 {
-                    foreach (IngridientReceipt ir in IRtemp)
+                    foreach (IngridientReceipt ir in IRList)
                     {
                         Ingridient ig = App.ingridients.FirstOrDefault(p => p.ID == ir.IngridientId);
                         // This check matches the one in OnAppearing. Items with no stock are
@@ -360,11 +361,8 @@ namespace obdebex
                             }
                             else
                             {
-                                // Stock is capped at 0 and never goes below it. The shortfall is
-                                // written back to the shared item, so the shopping list shows it
-                                // until the next rebuild.
+                                // Stock is capped at 0 and never goes below it.
                                 ig.Volume = 0;
-                                ir.Volumes = temp * -1;
                                 App.Database.SaveItem(ig);
                             }
                         }

@@ -32,6 +32,7 @@ namespace obdebex
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            TitorialApp.tutorialmethods.checkedsettingsIngridient();
             ActivityI.IsRunning = true;
             ActivityI.IsVisible = true;
 

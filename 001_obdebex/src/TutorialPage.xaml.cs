@@ -37,7 +37,8 @@ namespace obdebex
 
         /// <summary>
         /// Any stored "SET" value, even 0, counts as a later run and clears both help flags. Only
-        /// when the key is absent are both set to 1. The returned task is already complete.
+        /// when the key is absent are both set to 1, and the ingredients page's help is opened.
+        /// The returned task is already complete.
         /// </summary>
         public Task checkedsettingsIngridient()
             
@@ -51,6 +52,7 @@ namespace obdebex
                 {
                     Xamarin.Forms.Application.Current.Properties["SET"] = 1;
                     Xamarin.Forms.Application.Current.Properties["IngridientPageHelp"] = 1;
+                    Xamarin.Forms.Application.Current.MainPage.Navigation.PushAsync(new TutorialPage("help_ingridient.png"));
                 }
             
 

@@ -39,9 +39,8 @@ namespace Xamarin.Forms.Platform.Android
         protected void LoadApplication(Application application)
         {
             this.application = application;
-            application.PageAppearing += OnPageAppearing;
-            application.MainPage.IsPlatformEnabled = true;
-            application.MainPage.SendAppearing();
+            Follow(application.MainPage);
+            Show(application.MainPage);
         }
 
         public override void OnBackPressed()
@@ -51,40 +50,58 @@ namespace Xamarin.Forms.Platform.Android
             base.OnBackPressed();
         }
 
-        static void OnPageAppearing(object sender, Page page)
+        /// <summary>Follows the pushes, pops and tab changes of a page and of the pages that it holds.</summary>
+        static void Follow(Page page)
         {
-            page.IsPlatformEnabled = true;
             if (page is NavigationPage navigation)
             {
-                navigation.Pushed -= OnPushed;
                 navigation.Pushed += OnPushed;
-                navigation.Popped -= OnPopped;
                 navigation.Popped += OnPopped;
+                Follow(navigation.RootPage);
             }
             else if (page is TabbedPage tabs)
             {
-                tabs.PropertyChanging -= OnTabChanging;
                 tabs.PropertyChanging += OnTabChanging;
-                tabs.CurrentPageChanged -= OnTabChanged;
                 tabs.CurrentPageChanged += OnTabChanged;
+                foreach (Page child in tabs.Children)
+                    Follow(child);
+            }
+        }
+
+        /// <summary>Puts a page on the screen, then it gets Appearing.</summary>
+        static void Show(Page page)
+        {
+            Enable(page);
+            page.SendAppearing();
+        }
+
+        /// <summary>The page and the pages that it shows are platform-enabled and printed.</summary>
+        static void Enable(Page page)
+        {
+            page.IsPlatformEnabled = true;
+            if (page is NavigationPage navigation)
+                Enable(navigation.CurrentPage);
+            else if (page is TabbedPage tabs)
+            {
                 Phone.Show("Tabs", string.Join(" | ", tabs.Children.Select(p => p.Title)));
+                Enable(tabs.CurrentPage);
             }
             else
-                Phone.Show("Page", page.Title);
+                Phone.Show("Page", page.Title ?? page.GetType().Name);
         }
 
         static void OnPushed(object sender, NavigationEventArgs e)
         {
             var stack = ((NavigationPage)sender).Navigation.NavigationStack;
             stack[stack.Count - 2].SendDisappearing();
-            e.Page.IsPlatformEnabled = true;
-            e.Page.SendAppearing();
+            Follow(e.Page);
+            Show(e.Page);
         }
 
         static void OnPopped(object sender, NavigationEventArgs e)
         {
             e.Page.SendDisappearing();
-            ((NavigationPage)sender).CurrentPage.SendAppearing();
+            Show(((NavigationPage)sender).CurrentPage);
         }
 
         static void OnTabChanging(object sender, PropertyChangingEventArgs e)
@@ -95,9 +112,7 @@ namespace Xamarin.Forms.Platform.Android
 
         static void OnTabChanged(object sender, EventArgs e)
         {
-            var page = ((TabbedPage)sender).CurrentPage;
-            page.IsPlatformEnabled = true;
-            page.SendAppearing();
+            Show(((TabbedPage)sender).CurrentPage);
         }
     }
 

@@ -35,7 +35,10 @@ namespace obdebex.Tests
             }
         }
 
-        /// <summary>Starts MainActivity in a new process: the app's statics start empty, as they do on a phone.</summary>
+        /// <summary>
+        /// Starts MainActivity in a new process: the app's statics start empty, as they do on a phone.
+        /// The help that the first run opens is closed with the back button.
+        /// </summary>
         public static void Start()
         {
             App.database = null;
@@ -43,6 +46,8 @@ namespace obdebex.Tests
             App.databasemyreceipt = null;
             Phone.Start(typeof(MainActivity), Home);
             Assert.Null(Phone.Crash);
+            if (Navigation.CurrentPage is TutorialPage)
+                Phone.PressBack();
         }
 
         public static void Put(params object[] rows)
@@ -71,8 +76,31 @@ namespace obdebex.Tests
 
         public static void Click(Page page, string text)
         {
-            ((IMenuItemController)page.ToolbarItems.Single(t => t.Text == text)).Activate();
+            Tap(page.ToolbarItems.Single(t => t.Text == text));
+        }
+
+        public static void Tap(ToolbarItem item)
+        {
+            ((IMenuItemController)item).Activate();
             Assert.Null(Phone.Crash);
+        }
+
+        public static void Select(ListView list, string name)
+        {
+            list.SelectedItem = Rows(list).Single(r => r.ToString() == name);
+            Assert.Null(Phone.Crash);
+        }
+
+        public static void Type(Page page, string text)
+        {
+            page.FindByName<Entry>("SearchEntry").Text = text;
+            Assert.Null(Phone.Crash);
+        }
+
+        /// <summary>The texts of the page's labels, in their order.</summary>
+        public static List<string> Labels(Element element)
+        {
+            return Descendants(element).OfType<Label>().Select(l => l.Text).ToList();
         }
 
         public static List<object> Rows(ListView list)
@@ -86,10 +114,16 @@ namespace obdebex.Tests
         }
 
         /// <summary>The switch in the row that shows this item, built as the list builds its cells.</summary>
-        public static Switch RowSwitch(ListView list, object item)
+        public static Switch RowSwitch(ListView list, string name)
         {
-            var cell = (ViewCell)list.TemplatedItems[Rows(list).IndexOf(item)];
+            var cell = (ViewCell)list.TemplatedItems[Rows(list).FindIndex(r => r.ToString() == name)];
             return Descendants(cell.View).OfType<Switch>().Single();
+        }
+
+        public static void Toggle(ListView list, string name, bool on)
+        {
+            RowSwitch(list, name).IsToggled = on;
+            Assert.Null(Phone.Crash);
         }
 
         static IEnumerable<Element> Descendants(Element element)

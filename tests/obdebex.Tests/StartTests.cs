@@ -24,5 +24,15 @@ namespace obdebex.Tests
 
             Assert.Equal(new[] { "Картофель", "Молоко" }, PhoneApp.Names(PhoneApp.Tabs.CurrentPage, "IngridientsList"));
         }
+
+        [Fact]
+        public void FirstAppearanceOfTheIngredientsPageOpensItsHelpAndTheNextDoesNot()
+        {
+            PhoneApp.Launch();
+
+            Assert.Single(Phone.Screen, "Page: TutorialPage");
+            Assert.Same(PhoneApp.Tabs, PhoneApp.Navigation.CurrentPage);
+            Assert.Equal("Page: Ингредиенты", Phone.Screen.Last());
+        }
     }
 }
