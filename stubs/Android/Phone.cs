@@ -20,9 +20,6 @@ namespace Android.StandIn
         /// <summary>What the phone showed, a line each: pages, tabs, alerts, toasts, ads, what other apps got.</summary>
         public static List<string> Screen { get; } = new List<string>();
 
-        /// <summary>Alerts still open, for want of a queued answer.</summary>
-        public static List<AlertArguments> OpenAlerts { get; } = new List<AlertArguments>();
-
         /// <summary>The phone's contacts: a name and a phone number each.</summary>
         public static List<KeyValuePair<string, string>> Contacts { get; } = new List<KeyValuePair<string, string>>();
 
@@ -40,7 +37,6 @@ namespace Android.StandIn
             Environment.SetEnvironmentVariable("HOME", home);
             SynchronizationContext.SetSynchronizationContext(new MainThread());
             Screen.Clear();
-            OpenAlerts.Clear();
             Crash = null;
             Activities.Clear();
             Application.Context.StartActivity(new Intent(Application.Context, activity).AddFlags(ActivityFlags.NewTask));
@@ -58,7 +54,7 @@ namespace Android.StandIn
             Activities[Activities.Count - 1].OnBackPressed();
         }
 
-        public static void Show(string kind, string text)
+        internal static void Show(string kind, string text)
         {
             string line = kind + ": " + text;
             Screen.Add(line);
@@ -68,11 +64,9 @@ namespace Android.StandIn
         internal static void Alert(AlertArguments alert)
         {
             Show("Alert", alert.Title + " | " + alert.Message + " [" + (alert.Accept == null ? "" : alert.Accept + " / ") + alert.Cancel + "]");
+            // With no answer queued the alert stays open: its caller waits.
             if (answers.Count == 0)
-            {
-                OpenAlerts.Add(alert);
                 return;
-            }
             bool accept = answers.Dequeue() && alert.Accept != null;
             Show("Answer", accept ? alert.Accept : alert.Cancel);
             alert.SetResult(accept);

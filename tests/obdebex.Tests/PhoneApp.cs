@@ -87,7 +87,7 @@ namespace obdebex.Tests
 
         public static void Select(ListView list, string name)
         {
-            list.SelectedItem = Rows(list).Single(r => r.ToString() == name);
+            list.SelectedItem = Rows(list).Single(r => NameOf(r) == name);
             Assert.Null(Phone.Crash);
         }
 
@@ -108,15 +108,21 @@ namespace obdebex.Tests
             return ((IEnumerable)list.ItemsSource).Cast<object>().ToList();
         }
 
+        /// <summary>The name that a row shows: every row of the app's lists has a Name.</summary>
+        static string NameOf(object row)
+        {
+            return (string)row.GetType().GetProperty("Name").GetValue(row);
+        }
+
         public static List<string> Names(Page page, string list)
         {
-            return Rows(page.FindByName<ListView>(list)).Select(r => r.ToString()).ToList();
+            return Rows(page.FindByName<ListView>(list)).Select(NameOf).ToList();
         }
 
         /// <summary>The switch in the row that shows this item, built as the list builds its cells.</summary>
         public static Switch RowSwitch(ListView list, string name)
         {
-            var cell = (ViewCell)list.TemplatedItems[Rows(list).FindIndex(r => r.ToString() == name)];
+            var cell = (ViewCell)list.TemplatedItems[Rows(list).FindIndex(r => NameOf(r) == name)];
             return Descendants(cell.View).OfType<Switch>().Single();
         }
 
