@@ -37,6 +37,7 @@ namespace Android.StandIn
             Environment.SetEnvironmentVariable("HOME", home);
             SynchronizationContext.SetSynchronizationContext(new MainThread());
             Screen.Clear();
+            answers.Clear();
             Crash = null;
             Activities.Clear();
             Application.Context.StartActivity(new Intent(Application.Context, activity).AddFlags(ActivityFlags.NewTask));
