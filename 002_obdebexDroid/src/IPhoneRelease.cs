@@ -74,6 +74,7 @@ namespace obdebex.Droid
             var packageManager = Application.Context.PackageManager;
             var smsto = Android.Net.Uri.Parse($"smsto:{phoneNumber}");
             var intent = new Intent(Intent.ActionSendto, smsto);
+            intent.AddFlags(ActivityFlags.NewTask);
 
 
             // The messaging app reads sms_body to prefill the text.

@@ -24,9 +24,14 @@ namespace Android.Content
 
         public AssetManager Assets { get; } = new AssetManager();
 
-        /// <summary>An explicit intent creates that activity and runs its OnCreate; an implicit one goes to the app that takes it.</summary>
+        /// <summary>
+        /// An explicit intent creates that activity and runs its OnCreate; an implicit one goes to the
+        /// app that takes it. Outside an activity the intent must ask for a new task, as on Android.
+        /// </summary>
         public void StartActivity(Intent intent)
         {
+            if (!(this is Activity) && (intent.Flags & ActivityFlags.NewTask) == 0)
+                throw new InvalidOperationException("Calling startActivity() from outside of an Activity context requires the FLAG_ACTIVITY_NEW_TASK flag");
             if (intent.Component == null)
                 Phone.Deliver(intent);
             else
@@ -69,8 +74,11 @@ namespace Android.Content
 
         internal Type Component { get; }
 
+        internal ActivityFlags Flags { get; private set; }
+
         public Intent AddFlags(ActivityFlags flags)
         {
+            Flags |= flags;
             return this;
         }
 
