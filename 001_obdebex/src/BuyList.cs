@@ -79,6 +79,7 @@ namespace obdebex
         /// Receipt. Each must be assigned on its own.
         /// </summary>
         private Receipt _receipt;
+        [Ignore]
         public Receipt Receipt
         {
             get { return _receipt; }
@@ -90,6 +91,7 @@ namespace obdebex
         }
 
         private List<BuyListCalc> _buyListCalc;
+        [Ignore]
         public List<BuyListCalc> BuyListCalc
         {
             get { return _buyListCalc; }

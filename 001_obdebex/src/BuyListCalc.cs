@@ -37,6 +37,7 @@ namespace obdebex
         /// IngridientId. The object and its id are set separately.
         /// </summary>
         private BuyList _buyList;
+        [Ignore]
         public BuyList BuyList
         {
             get { return _buyList; }
@@ -59,6 +60,7 @@ namespace obdebex
         }
 
         private Ingridient _ingridient;
+        [Ignore]
         public Ingridient Ingridient
         {
             get { return _ingridient; }

@@ -183,11 +183,19 @@ namespace obdebex
                     else
                     {
                         // Only the shortfall is bought. For example, stock 100 and need 300 gives
-                        // temp = -200, so 200 goes on the list. Remove then Add moves the item to
-                        // the end of the list.
-                        ir.Volumes = temp * -1;
+                        // temp = -200, so 200 goes on the list. The list gets a new entry, so ir
+                        // keeps the full need for OnCalc. Remove then Add moves the item to the end
+                        // of the list.
+                        IngridientReceipt shortIR = new IngridientReceipt
+                        {
+                            IngridientId = ir.IngridientId,
+                            Volumes = temp * -1,
+                            ReceiptId = ir.ReceiptId,
+                            TextColorLabelName = ir.TextColorLabelName,
+                            TextInclude = ir.TextInclude
+                        };
                         IRtemp2.Remove(ir);
-                        IRtemp2.Add(ir);
+                        IRtemp2.Add(shortIR);
                     }
                 }
 
@@ -320,8 +328,9 @@ namespace obdebex
                             IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextInclude = irTemp.TextInclude;
                         }
                         // Add puts the item back at the end, so the order of lines in the message
-                        // can change.
-                        IRtemp2.Add(irTemp);
+                        // can change. After a rebuild an excluded item is still in IRtemp2.
+                        if (!IRtemp2.Contains(irTemp))
+                            IRtemp2.Add(irTemp);
                         buyListMessage = MessageConstructor(IRtemp2.ToList());
                     }
                 }
@@ -339,14 +348,13 @@ namespace obdebex
 
         private async void OnCalc(object sender, EventArgs e)
         {
-            // IRList holds each selected recipe's row with the amount that recipe needs, including
-            // ingredients fully covered by stock and ones the user excluded, so all of them are
-            // deducted. IRtemp is not used here: OnAppearing wrote the shortfall into its entries.
+            // IRtemp still holds every needed ingredient, including ones fully covered by stock
+            // and ones the user excluded, so all of them are deducted.
             if (IRtemp.Count != 0)
             {
                 if (true == await DisplayAlert("Учёт ингредиентов", "Из имеющихся игредиентов будет вычтено количество требующихся", "Ок", "Отмена"))
                 {
-                    foreach (IngridientReceipt ir in IRList)
+                    foreach (IngridientReceipt ir in IRtemp)
                     {
                         Ingridient ig = App.ingridients.FirstOrDefault(p => p.ID == ir.IngridientId);
                         // This check matches the one in OnAppearing. Items with no stock are

@@ -264,7 +264,12 @@ namespace obdebex
                     }
                 }
                 else if (Ingrident.TypeID == 7)
-                    newString = "пучок";
+                {
+                    if (v == 0)
+                        newString = "";
+                    else
+                        newString = "пучок";
+                }
                 else if (Ingrident.TypeID == 9)
                     newString = "зубчик";
                 else if (Ingrident.TypeID == 5)

@@ -80,9 +80,10 @@ namespace obdebex
         
 
         /// <summary>
-        /// A plain stored value. Unlike IngridientReceipt.Ingrident, it is not looked up from
-        /// IngridientId and stays null until assigned.
+        /// Not stored. Unlike IngridientReceipt.Ingrident, it is not looked up from IngridientId
+        /// and stays null until assigned.
         /// </summary>
+        [Ignore]
         public Ingridient Ingrident
         {
             get { return _ingridient; }

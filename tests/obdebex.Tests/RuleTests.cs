@@ -19,7 +19,7 @@ namespace obdebex.Tests
         [InlineData(6, 0.0005f, "5.00", "с.л.")]
         [InlineData(6, 0.00005f, "5.00", "ч.л.")]
         [InlineData(6, 0f, "по вкусу", "")]
-        [InlineData(7, 0f, "по вкусу", "пучок")]
+        [InlineData(7, 0f, "по вкусу", "")]
         [InlineData(7, 1f, "1.00", "пучок")]
         [InlineData(9, 2f, "2.00", "зубчик")]
         [InlineData(5, 3f, "3.0", "шт")]

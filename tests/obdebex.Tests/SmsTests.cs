@@ -41,6 +41,11 @@ namespace obdebex.Tests
             PhoneApp.Tab("Рецепты");
             PhoneApp.Tab("Список покупок");
             Assert.Single(Phone.Screen, "Ad: interstitial");
+
+            // Included again after the list was rebuilt, the milk goes into the next message once.
+            list.SelectedItem = PhoneApp.Rows(list).Cast<IngridientReceipt>().Single(r => r.Name == "Молоко");
+            PhoneApp.Click(tab, "Отправить в сообщении");
+            Assert.Equal("SMS: +79001234567 | Молоко-200.0мл" + System.Environment.NewLine + "Картофель-50.0г" + System.Environment.NewLine, Sent().Last());
         }
 
         [Fact]
