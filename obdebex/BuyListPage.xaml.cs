@@ -15,12 +15,12 @@ namespace obdebex
         /// Remembers the user's include/exclude choices, keyed by IngridientId and ReceiptId. It
         /// lives as long as the page, so the choices survive each rebuild in OnAppearing.
         /// </summary>
-        private ObservableCollection<IngridientReceipt> IRtempColor { get; set; } = new ObservableCollection<IngridientReceipt>();
+        private ObservableCollection<IngridientReceipt> IRchoices { get; set; } = new ObservableCollection<IngridientReceipt>();
         private List<IngridientReceipt> buyList = new List<IngridientReceipt>();
         private List<IngridientReceipt> IRList { get; set; } = new List<IngridientReceipt>();
         private List<IngridientReceipt> IRList2 { get; set; } = new List<IngridientReceipt>();
-        private ObservableCollection<IngridientReceipt> IRtemp2 { get; set; }
-        private ObservableCollection<IngridientReceipt> IRtemp { get; set; } = new ObservableCollection<IngridientReceipt>();
+        private ObservableCollection<IngridientReceipt> IRtoBuy { get; set; }
+        private ObservableCollection<IngridientReceipt> IRneeded { get; set; } = new ObservableCollection<IngridientReceipt>();
         private string buyListMessage = string.Empty;
         private List<Receipt> selectedReceipt;
         IAdInterstitial adInterstitial;
@@ -28,7 +28,7 @@ namespace obdebex
         /// Set after an SMS is sent, so the interstitial is shown once on the next appearance of
         /// the page and then cleared.
         /// </summary>
-        bool alive = false;
+        bool smsSent = false;
         public BuyListPage()
         {           
             InitializeComponent();
@@ -40,10 +40,10 @@ namespace obdebex
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            if(alive)
+            if(smsSent)
             {
                 adInterstitial.ShowAd();
-                alive = false;
+                smsSent = false;
             }
 
             // The whole list is rebuilt on every appearance, so it follows changes to recipe
@@ -51,9 +51,9 @@ namespace obdebex
             selectedReceipt = App.receipts.Where(p => p.Selected).ToList();
             buyList.Clear();
             IRList.Clear();
-            IRtemp.Clear();
+            IRneeded.Clear();
             //перебираем рецепты
-            ObservableCollection<IngridientReceipt> IR2 = new ObservableCollection<IngridientReceipt>(App.DatabaseReceipt.GetItemsIR());
+            ObservableCollection<IngridientReceipt> IRstored = new ObservableCollection<IngridientReceipt>(App.DatabaseReceipt.GetItemsIR());
             foreach (Receipt receipt in selectedReceipt)
             {
                 // Rows are deduplicated by their own Id. Two recipes that use the same ingredient
@@ -64,7 +64,7 @@ namespace obdebex
                     {
                         // Volumes is refreshed from the database copy. The lookup expects every
                         // row in App.IR to exist there by the same Id.
-                        ir.Volumes = IR2.FirstOrDefault(p => p.Id == ir.Id).Volumes;
+                        ir.Volumes = IRstored.FirstOrDefault(p => p.Id == ir.Id).Volumes;
                         IRList.Add(ir);
                     }
                 }
@@ -73,7 +73,7 @@ namespace obdebex
             foreach (IngridientReceipt ir in IRList.OrderBy(p => p.IngridientId))
             {
 
-                if (IRtemp.Count == 0)
+                if (IRneeded.Count == 0)
                 {
                     if (ir.TextColorLabelName == Color.LightPink)
                     {
@@ -95,11 +95,11 @@ namespace obdebex
                         TextColorLabelName = ir.TextColorLabelName,
                         TextInclude = ir.TextInclude
                     };
-                    IRtemp.Add(tempIR);
+                    IRneeded.Add(tempIR);
                 }
                 else
                 {
-                    if ((IRtemp.Count != 0) & (ir.IngridientId != IRtemp[IRtemp.Count - 1].IngridientId))
+                    if ((IRneeded.Count != 0) & (ir.IngridientId != IRneeded[IRneeded.Count - 1].IngridientId))
                     {
                         if (ir.TextColorLabelName == Color.LightPink)
                         {
@@ -119,14 +119,14 @@ namespace obdebex
                             TextColorLabelName = ir.TextColorLabelName,
                             TextInclude = ir.TextInclude
                         };
-                        IRtemp.Add(tempIR);
+                        IRneeded.Add(tempIR);
                     }
-                    else if ((IRtemp.Count != 0) & (ir.IngridientId == IRtemp[IRtemp.Count - 1].IngridientId))
+                    else if ((IRneeded.Count != 0) & (ir.IngridientId == IRneeded[IRneeded.Count - 1].IngridientId))
                     {
                         // The running total for this ingredient is summed, for example 200 + 100 =
                         // 300. The merged entry keeps the ReceiptId of the last row, and the saved
                         // choice is looked up by that ReceiptId.
-                        float volumetemp = IRtemp[IRtemp.Count - 1].Volumes + ir.Volumes;
+                        float volumetemp = IRneeded[IRneeded.Count - 1].Volumes + ir.Volumes;
                         if (ir.TextColorLabelName == Color.LightPink)
                         {
                             ir.TextColorLabelName = Color.LightPink;
@@ -147,27 +147,27 @@ namespace obdebex
                         };
                         // The last entry is replaced, not changed in place, so its colour and
                         // include text come from the row merged last.
-                        IRtemp[IRtemp.Count - 1] = tempIR;
+                        IRneeded[IRneeded.Count - 1] = tempIR;
                     }
                 }
             }
             // Saved choices are put back onto the freshly built entries. Without this step every
             // rebuild would reset all items to included.
-            if (IRtempColor != null && IRtempColor.Count>0)
+            if (IRchoices != null && IRchoices.Count>0)
             {
-                foreach(IngridientReceipt irc in IRtemp)
+                foreach(IngridientReceipt irc in IRneeded)
                 {
-                    if(IRtempColor.FirstOrDefault(p=>p.IngridientId == irc.IngridientId && p.ReceiptId == irc.ReceiptId)!= null)
+                    if(IRchoices.FirstOrDefault(p=>p.IngridientId == irc.IngridientId && p.ReceiptId == irc.ReceiptId)!= null)
                     {
-                        irc.TextColorLabelName = IRtempColor.FirstOrDefault(p => p.IngridientId == irc.IngridientId && p.ReceiptId == irc.ReceiptId).TextColorLabelName;
-                        irc.TextInclude = IRtempColor.FirstOrDefault(p => p.IngridientId == irc.IngridientId && p.ReceiptId == irc.ReceiptId).TextInclude;
+                        irc.TextColorLabelName = IRchoices.FirstOrDefault(p => p.IngridientId == irc.IngridientId && p.ReceiptId == irc.ReceiptId).TextColorLabelName;
+                        irc.TextInclude = IRchoices.FirstOrDefault(p => p.IngridientId == irc.IngridientId && p.ReceiptId == irc.ReceiptId).TextInclude;
                     }
                 }
             }
-            //вторая копия IRtemp и затем вычтем из запасов
-            IRtemp2 = new ObservableCollection<IngridientReceipt>(IRtemp);
+            //вторая копия IRneeded и затем вычтем из запасов
+            IRtoBuy = new ObservableCollection<IngridientReceipt>(IRneeded);
             //проверяем запасы
-            foreach (IngridientReceipt ir in IRtemp)
+            foreach (IngridientReceipt ir in IRneeded)
             {
                 Ingridient ig = App.ingridients.FirstOrDefault(p => p.ID == ir.IngridientId);
                 // Stock at or below 0.0001 counts as none, and then the full amount stays on the
@@ -178,7 +178,7 @@ namespace obdebex
                     // Stock covers the need, so the item is dropped from the shopping list.
                     if (temp >= 0)
                     {
-                        IRtemp2.Remove(ir);
+                        IRtoBuy.Remove(ir);
                     }
                     else
                     {
@@ -194,15 +194,15 @@ namespace obdebex
                             TextColorLabelName = ir.TextColorLabelName,
                             TextInclude = ir.TextInclude
                         };
-                        IRtemp2.Remove(ir);
-                        IRtemp2.Add(shortIR);
+                        IRtoBuy.Remove(ir);
+                        IRtoBuy.Add(shortIR);
                     }
                 }
 
             }
-            buyList = new List<IngridientReceipt>(IRtemp2);
+            buyList = new List<IngridientReceipt>(IRtoBuy);
             //формируем сообщение
-            buyListMessage = MessageConstructor(IRtemp2.ToList());
+            buyListMessage = MessageConstructor(IRtoBuy.ToList());
             // The ListView sits inside a ScrollView, so heights are set by hand: row count times
             // the XAML RowHeight, plus 40 for the header. These numbers must stay in step with
             // RowHeight 40 and 100.
@@ -218,7 +218,7 @@ namespace obdebex
             {
                 srList.Header = "Выбранные рецепты:";
             }
-            if (IRtemp2.Count <= 0)
+            if (IRtoBuy.Count <= 0)
             {
                 bList.Header = "У Вас достаточно продуктов";
             }
@@ -247,7 +247,7 @@ namespace obdebex
         private async void OnSend(object sender, EventArgs e)
         {
             //список формируется и проверка не пустой ли он
-            if (IRtemp2.Count > 0)
+            if (IRtoBuy.Count > 0)
             {
                 String errormessage = "Контакт не был выбран или не имеет номера";
                 // Index 1 of the returned list is read as the phone number. The list must have at
@@ -261,7 +261,7 @@ namespace obdebex
                 {
                     // Task.WaitAny blocks the UI thread until the SMS task finishes.
                     Task.WaitAny(DependencyService.Get<IPhone>()?.SendSMS(messagelist[1], buyListMessage));
-                    alive = true;
+                    smsSent = true;
                 }
                 
             }
@@ -298,19 +298,19 @@ namespace obdebex
                         irTemp.TextInclude = "исключен";
                         // The key is the pair IngridientId and ReceiptId, so only one choice is
                         // stored for each merged entry.
-                        if (IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId) == null)
+                        if (IRchoices.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId) == null)
                         {
-                            IRtempColor.Add(irTemp);
+                            IRchoices.Add(irTemp);
                         }
                         else
                         {
-                            IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextColorLabelName = irTemp.TextColorLabelName;
-                            IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextInclude = irTemp.TextInclude;
+                            IRchoices.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextColorLabelName = irTemp.TextColorLabelName;
+                            IRchoices.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextInclude = irTemp.TextInclude;
                         }
                         // The item is taken off the list behind the message. The displayed rows
                         // still come from buyList, so the row stays on screen with a pink colour.
-                        IRtemp2.Remove(irTemp);
-                        buyListMessage = MessageConstructor(IRtemp2.ToList());
+                        IRtoBuy.Remove(irTemp);
+                        buyListMessage = MessageConstructor(IRtoBuy.ToList());
 
                     }
                     else if (irTemp.TextColorLabelName == Color.LightPink)
@@ -318,20 +318,20 @@ namespace obdebex
                         irTemp.TextColorLabelName = Color.LightGreen;
 
                         irTemp.TextInclude = "включен";
-                        if (IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId) == null)
+                        if (IRchoices.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId) == null)
                         {
-                            IRtempColor.Add(irTemp);
+                            IRchoices.Add(irTemp);
                         }
                         else
                         {
-                            IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextColorLabelName = irTemp.TextColorLabelName;
-                            IRtempColor.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextInclude = irTemp.TextInclude;
+                            IRchoices.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextColorLabelName = irTemp.TextColorLabelName;
+                            IRchoices.FirstOrDefault(p => p.IngridientId == irTemp.IngridientId && p.ReceiptId == irTemp.ReceiptId).TextInclude = irTemp.TextInclude;
                         }
                         // Add puts the item back at the end, so the order of lines in the message
-                        // can change. After a rebuild an excluded item is still in IRtemp2.
-                        if (!IRtemp2.Contains(irTemp))
-                            IRtemp2.Add(irTemp);
-                        buyListMessage = MessageConstructor(IRtemp2.ToList());
+                        // can change. After a rebuild an excluded item is still in IRtoBuy.
+                        if (!IRtoBuy.Contains(irTemp))
+                            IRtoBuy.Add(irTemp);
+                        buyListMessage = MessageConstructor(IRtoBuy.ToList());
                     }
                 }
             }
@@ -348,13 +348,13 @@ namespace obdebex
 
         private async void OnCalc(object sender, EventArgs e)
         {
-            // IRtemp still holds every needed ingredient, including ones fully covered by stock
+            // IRneeded still holds every needed ingredient, including ones fully covered by stock
             // and ones the user excluded, so all of them are deducted.
-            if (IRtemp.Count != 0)
+            if (IRneeded.Count != 0)
             {
                 if (true == await DisplayAlert("Учёт ингредиентов", "Из имеющихся игредиентов будет вычтено количество требующихся", "Ок", "Отмена"))
                 {
-                    foreach (IngridientReceipt ir in IRtemp)
+                    foreach (IngridientReceipt ir in IRneeded)
                     {
                         Ingridient ig = App.ingridients.FirstOrDefault(p => p.ID == ir.IngridientId);
                         // This check matches the one in OnAppearing. Items with no stock are

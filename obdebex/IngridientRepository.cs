@@ -25,12 +25,12 @@ namespace obdebex
             return new ObservableCollection<Type>(database.Table<Type>());
         }
 
-        public ObservableCollection<Ingridient> GetItemsIngridientAsync()
+        public ObservableCollection<Ingridient> GetItemsIngridient()
         {
             return new ObservableCollection<Ingridient>(database.Table<Ingridient>());
         }
 
-        public ObservableCollection<IngridientType> GetItemsiTypeAsync()
+        public ObservableCollection<IngridientType> GetItemsiType()
         {
             return new ObservableCollection<IngridientType>(database.Table<IngridientType>());
         }
@@ -38,12 +38,12 @@ namespace obdebex
         /// <summary>
         /// SQLite-net Get throws when no row has this key.
         /// </summary>
-        public Ingridient GetItemAsync(int id)
+        public Ingridient GetItem(int id)
         {
             return database.Get<Ingridient>(id);
         }         
 
-        public int DeleteItemAsync(Ingridient item)
+        public int DeleteItem(Ingridient item)
         {
             return database.Delete(item);
         }

@@ -255,13 +255,13 @@ namespace obdebex
         {
             get
             {
-                string Path = "UnknownReceipt.png";
+                string path = "UnknownReceipt.png";
                 if (ImagePath != null)
                 {
-                    Path = ImagePath;
-                    Path = Path.Split('\\')[2];
+                    path = ImagePath;
+                    path = path.Split('\\')[2];
                 }
-                return Path;
+                return path;
             }
         }
 

@@ -207,14 +207,14 @@ namespace obdebex
 
                     // The switch's BindingContext is the row's Receipt. Setting Selected and
                     // saving it keeps the mark after the page is rebuilt in OnAppearing.
-                    Receipt IR_ = (Receipt)((Switch)sender).BindingContext;
+                    Receipt receipt = (Receipt)((Switch)sender).BindingContext;
 
-                    if (IR_ != null)
+                    if (receipt != null)
                     {
-                        IR_.Selected = e.Value;
+                        receipt.Selected = e.Value;
 
 
-                        App.DatabaseReceipt.SaveItem(IR_);
+                        App.DatabaseReceipt.SaveItem(receipt);
 
 
                     }
