@@ -64,12 +64,12 @@ namespace obdebex
         /// </summary>
         public App()
         {
-            ingridients = new ObservableCollection<Ingridient>(Database.GetItemsIngridient());
-            types = new ObservableCollection<Type>(Database.GetItemsType());
-            receipts = new ObservableCollection<Receipt>(DatabaseReceipt.GetItemsReceipt());
-            cooktypes = new ObservableCollection<CookType>(DatabaseReceipt.GetItemsCookTypes());
-            IR = new ObservableCollection<IngridientReceipt>(DatabaseReceipt.GetItemsIR());
-            iTypes = new ObservableCollection<IngridientType>(Database.GetItemsiType());
+            ingridients = Database.GetItemsIngridient();
+            types = Database.GetItemsType();
+            receipts = DatabaseReceipt.GetItemsReceipt();
+            cooktypes = DatabaseReceipt.GetItemsCookTypes();
+            IR = DatabaseReceipt.GetItemsIR();
+            iTypes = Database.GetItemsiType();
             InitializeComponent();
             MainPage = new NavigationPage(new MainPage());
         }

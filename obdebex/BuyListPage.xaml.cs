@@ -53,7 +53,7 @@ namespace obdebex
             IRList.Clear();
             IRneeded.Clear();
             //перебираем рецепты
-            ObservableCollection<IngridientReceipt> IRstored = new ObservableCollection<IngridientReceipt>(App.DatabaseReceipt.GetItemsIR());
+            ObservableCollection<IngridientReceipt> IRstored = App.DatabaseReceipt.GetItemsIR();
             foreach (Receipt receipt in selectedReceipt)
             {
                 // Rows are deduplicated by their own Id. Two recipes that use the same ingredient
@@ -278,7 +278,6 @@ namespace obdebex
             {
                 return;
             }
-            var item = (IngridientReceipt)e.Item;
             ((ListView)sender).SelectedItem = null;
         }   
         private async void OnItemSelected(object sender, SelectedItemChangedEventArgs e)

@@ -52,8 +52,7 @@ namespace obdebex
                     return;
                 // Assumes the handler is wired only to the row Switch, whose BindingContext is
                 // that row's ingredient.
-                Switch temp = (Switch)sender;
-                Ingridient item = (Ingridient)temp.BindingContext;
+                Ingridient item = (Ingridient)((Switch)sender).BindingContext;
                 if (item != null)
                 {
                     item.distincted = e.Value;

@@ -171,9 +171,6 @@ namespace obdebex
             if (e.Item == null)
                 return;
 
-            var item = (Receipt)e.Item;
-
-
             // необходимо вручную снять выделение
             ((ListView)sender).SelectedItem = null;
         }

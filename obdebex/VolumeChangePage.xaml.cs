@@ -26,8 +26,7 @@ namespace obdebex
 
         private void SaveAndExit()
         {
-            float ingrvol = System.Convert.ToSingle(this.Ingridient.Volume.ToString());
-            this.Ingridient.Volume = ingrvol;
+            this.Ingridient.Volume = System.Convert.ToSingle(this.Ingridient.Volume.ToString());
             // This runs on every disappearance, including when another page is pushed over this
             // one.
             App.Database.SaveItem(Ingridient);
