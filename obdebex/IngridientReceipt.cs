@@ -13,7 +13,7 @@ namespace obdebex
     [Table("IngridientReceipts")]
     public class IngridientReceipt : INotifyPropertyChanged
     {
-        #region Propermts
+        #region Properties
         private int _id;
         private int _ingridientId;
         private Ingridient _ingrident;

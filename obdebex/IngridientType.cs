@@ -10,7 +10,7 @@ namespace obdebex
     public class IngridientType : INotifyPropertyChanged
     {
 
-        #region Propermts
+        #region Properties
 
         private int _id;
         private string _name;

@@ -10,7 +10,7 @@ namespace obdebex
     public class Otziv : INotifyPropertyChanged
     {
 
-        #region Propmerts
+        #region Properties
 
         private int _id;
         private string _text;

@@ -14,7 +14,7 @@ namespace obdebex
     [Table("Receipts")]
     public class Receipt : INotifyPropertyChanged
     {
-        #region Propermts
+        #region Properties
         private int _id;
         private string _name;
         private int _porties;
