@@ -204,10 +204,9 @@ namespace obdebex
             //формируем сообщение
             buyListMessage = MessageConstructor(IRtoBuy.ToList());
             // The ListView sits inside a ScrollView, so heights are set by hand: row count times
-            // the XAML RowHeight, plus 40 for the header. These numbers must stay in step with
-            // RowHeight 40 and 100.
-            bList.HeightRequest = buyList.Count * 40 + 40;
-            srList.HeightRequest = selectedReceipt.Count * 100 + 40;
+            // the XAML RowHeight, plus 40 for the header.
+            bList.HeightRequest = buyList.Count * bList.RowHeight + 40;
+            srList.HeightRequest = selectedReceipt.Count * srList.RowHeight + 40;
             bList.ItemsSource = buyList;
             srList.ItemsSource = selectedReceipt;
             if (selectedReceipt.Count<=0)

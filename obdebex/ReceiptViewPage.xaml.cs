@@ -26,8 +26,8 @@ namespace obdebex
             this.IngridientReceipt = new System.Collections.ObjectModel.ObservableCollection<IngridientReceipt>(App.IR.Where(p => p.ReceiptId == this.Receipt.ID));
 
             // The height is sized for every row so the list does not scroll inside the ScrollView.
-            // It uses the 40-unit RowHeight plus 10, so 3 ingredients give 130 and none gives 10.
-            IRlist.HeightRequest = this.IngridientReceipt.Count * 40 + 10;
+            // It uses the XAML RowHeight (40) plus 10, so 3 ingredients give 130 and none gives 10.
+            IRlist.HeightRequest = this.IngridientReceipt.Count * IRlist.RowHeight + 10;
 
             IRlist.ItemsSource = this.IngridientReceipt;
 
