@@ -10,7 +10,7 @@ namespace obdebex
     public partial class ReceiptViewPage : ContentPage
     {
         public Receipt Receipt { get; set; }
-        public ObservableCollection<IngridientReceipt> IngridientReceipt { get; set; }
+        public ObservableCollection<IngridientReceipt> IngridientsReceipts { get; set; }
       
         public ReceiptViewPage (Receipt receipt)
 		{
@@ -23,13 +23,13 @@ namespace obdebex
 
             this.Receipt = receipt;
 
-            this.IngridientReceipt = new System.Collections.ObjectModel.ObservableCollection<IngridientReceipt>(App.IR.Where(p => p.ReceiptId == this.Receipt.ID));
+            this.IngridientsReceipts = new System.Collections.ObjectModel.ObservableCollection<IngridientReceipt>(App.IR.Where(p => p.ReceiptId == this.Receipt.ID));
 
             // The height is sized for every row so the list does not scroll inside the ScrollView.
             // It uses the XAML RowHeight (40) plus 10, so 3 ingredients give 130 and none gives 10.
-            IRlist.HeightRequest = this.IngridientReceipt.Count * IRlist.RowHeight + 10;
+            IRlist.HeightRequest = this.IngridientsReceipts.Count * IRlist.RowHeight + 10;
 
-            IRlist.ItemsSource = this.IngridientReceipt;
+            IRlist.ItemsSource = this.IngridientsReceipts;
 
                 // Any non-zero FavoriteIs is stored back as 1, so the toggle only ever sees 0 or
                 // 1.
